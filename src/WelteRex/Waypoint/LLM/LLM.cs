@@ -47,6 +47,7 @@ namespace WelteRex.Waypoint.LLM
         public unsafe LLMClass()
         {
             Init();
+            ReadSettingsFromXmlFile();
             mNative = null;
             AddMessageCallback = null;
         }
@@ -108,6 +109,7 @@ namespace WelteRex.Waypoint.LLM
             mLicenseServerAddress = "license.example";
             mPort = 8443;
             mLastError = "No error set";
+            mSETTINGS_FILE = "LLMSettings.xml";
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

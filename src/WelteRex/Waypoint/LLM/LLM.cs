@@ -56,12 +56,10 @@ namespace WelteRex.Waypoint.LLM
         {
             // The native object is destroyed before its memory is freed, and mNative is reset so a
             // second Cleanup does nothing.
-            cn* native = mNative;
-            if (native != null)
+            if (mNative != null)
             {
-                cn* nativeHandle = native;
-                LLMAPI.DestroyLLMObject(nativeHandle);
-                LLMAPI.FreeMem((void*)nativeHandle);
+                LLMAPI.DestroyLLMObject(mNative);
+                LLMAPI.FreeMem(mNative);
             }
             mNative = null;
             AddMessageCallback = null;
@@ -77,11 +75,7 @@ namespace WelteRex.Waypoint.LLM
         {
             // Writing settings never reads them back, so the saved values are whatever is
             // currently held in memory.
-            bool success = false;
-
-            success = WriteSettingsToXmlFile();
-
-            return success;
+            return WriteSettingsToXmlFile();
         }
 
         public string GetLicenseServerPath()
@@ -131,12 +125,12 @@ namespace WelteRex.Waypoint.LLM
                 {
                     // Only Address and Port inside FlexNetOperationsLicenseServer are used; other
                     // elements are skipped.
-                    if (((reader.NodeType == XmlNodeType.Element) && (reader.Name == "FlexNetOperationsLicenseServer")))
+                    if (reader.NodeType == XmlNodeType.Element && reader.Name == "FlexNetOperationsLicenseServer")
                     {
                         readLLMsettings = 0;
                         // The inner loop stops at the matching end element, so later sections are
                         // left to the outer loop.
-                        while ((readLLMsettings == 0) && (reader.Read()))
+                        while (readLLMsettings == 0 && reader.Read())
                         {
                             switch (reader.NodeType)
                             {
@@ -163,7 +157,7 @@ namespace WelteRex.Waypoint.LLM
 
                                 case XmlNodeType.EndElement:
 
-                                    if ((reader.Name == "FlexNetOperationsLicenseServer"))
+                                    if (reader.Name == "FlexNetOperationsLicenseServer")
                                     {
                                         readLLMsettings = 1;
                                     }
@@ -206,7 +200,7 @@ namespace WelteRex.Waypoint.LLM
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
-            settings.IndentChars = ("    ");
+            settings.IndentChars = "    ";
 
             // This overwrites the whole file with only the LLMSettings root, holding just the
             // server section.
@@ -217,8 +211,7 @@ namespace WelteRex.Waypoint.LLM
             // Write out llm settings
             writer.WriteStartElement("FlexNetOperationsLicenseServer");
             writer.WriteElementString("Address", mLicenseServerAddress);
-            int port = mPort;
-            writer.WriteElementString("Port", port.ToString());
+            writer.WriteElementString("Port", mPort.ToString());
             writer.WriteEndElement();
 
             writer.WriteEndElement();

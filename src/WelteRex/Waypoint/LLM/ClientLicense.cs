@@ -13,7 +13,7 @@ namespace WelteRex.Waypoint.LLM
         string mFulfillmentID, mEntitlementID, mProductName, mExpirationDate, mVersion, mFeatureString;
         bool mIsDisabled;
 
-                public string GetFulfillmentID()
+        public string GetFulfillmentID()
         {
             return mFulfillmentID;
         }

@@ -71,7 +71,7 @@ namespace hv
             string stringNestedException = (this.NestedException != null) ? this.NestedException.ToString() : string.Empty;
             string stringInnerException = (InnerException != null) ? InnerException.ToString() : string.Empty;
             // The invariant culture keeps the text the same whatever the thread culture is.
-            return string.Format(CultureInfo.InvariantCulture, formatString, this.GetType(), (Message != null) ? Message : string.Empty, (stringInnerException != null) ? stringInnerException : string.Empty, (stringNestedException != null) ? stringNestedException : string.Empty);
+            return string.Format(CultureInfo.InvariantCulture, formatString, this.GetType(), (Message != null) ? Message : string.Empty, stringInnerException, stringNestedException);
         }
 
         [SecurityCritical]

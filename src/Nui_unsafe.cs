@@ -6,11 +6,11 @@ using System.Runtime.CompilerServices;
 /// <summary>
 /// Opaque native C++ types: only the declared size matters, so the runtime reserves that many
 /// bytes, while the single field only sets alignment. Changing a Size breaks layout agreement with
-/// native code, for example cn must stay 2160 bytes because LLMClass holds a cn pointer that native
-/// code allocates.
+/// native code, for example LLMObject must stay 2160 bytes because LLMClass holds an LLMObject
+/// pointer that native code allocates.
 /// </summary>
 [NativeCppClass, UnsafeValueType, StructLayout(LayoutKind.Sequential, Size=2160)]
-unsafe struct cn
+unsafe struct LLMObject
 {
     private long data;
 }

@@ -1,6 +1,6 @@
 // Stand-in for the native licence client, the C++ half of this library that allocates and owns
-// the opaque cn object; that library is not part of this repository. Only the two calls that
-// LLMClass.Cleanup makes are here, and nothing in this code creates a cn.
+// the opaque LLMObject; that library is not part of this repository. Only the two calls that
+// LLMClass.Cleanup makes are here, and nothing in this code creates an LLMObject.
 using System;
 using System.Runtime.InteropServices;
 
@@ -9,9 +9,9 @@ internal static unsafe class LLMAPI
     /// <summary>
     /// Ends the native object; the stand-in clears its bytes.
     /// </summary>
-    internal static void DestroyLLMObject(cn* native)
+    internal static void DestroyLLMObject(LLMObject* native)
     {
-        new Span<byte>(native, sizeof(cn)).Clear();
+        new Span<byte>(native, sizeof(LLMObject)).Clear();
     }
 
     /// <summary>

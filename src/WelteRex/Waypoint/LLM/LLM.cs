@@ -24,7 +24,7 @@ namespace WelteRex.Waypoint.LLM
     }
     
     /// <summary>
-    /// Owns one native cn object and the license server settings; Dispose frees the native object.
+    /// Owns one native LLMObject and the license server settings; Dispose frees the native object.
     /// </summary>
     public class LLMClass : IDisposable
     {
@@ -32,7 +32,7 @@ namespace WelteRex.Waypoint.LLM
         string mSETTINGS_FILE;
         string mLicenseServerAddress;
         int mPort;
-        unsafe cn* mNative = null;
+        unsafe LLMObject* mNative = null;
         /// <summary>
         /// Static, so setting or clearing the callback on any instance affects all of them.
         /// </summary>
